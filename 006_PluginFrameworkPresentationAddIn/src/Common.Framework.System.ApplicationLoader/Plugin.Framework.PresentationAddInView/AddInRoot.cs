@@ -1,0 +1,11 @@
+using System.Windows;
+
+namespace Plugin.Framework.PresentationAddInView
+{
+    public class AddInRoot : UIElement
+    {
+        public AddInRoot()
+        {
+        }
+    }
+}
