@@ -73,12 +73,17 @@ namespace BrowserHostApplication
             Debug.WriteLine("Enter:" + this.GetType().ToString() + System.Reflection.MethodInfo.GetCurrentMethod().Name);
 
             // Add-Ins are not located relative to the Host-View, but probably in the Host-Application folder.
-            string path = Environment.CurrentDirectory;
+            string path = AppDomain.CurrentDomain.BaseDirectory;
 
             // After an Add-In library was compiled it was possibly not initially located in the Host-Application install directory path.
             // Because all Host-Adapters, Contracts, and Add-Ins are deployed to an installation directory path this AddInStore.Rebuild has to performed.
             AddInStore.Rebuild(path);
             IList<AddInToken> tokens = AddInStore.FindAddIns(typeof(BrowserHostView.BrowserAddIn), path, new string[0]);
+            if (tokens.Count == 0)
+            {
+                MessageBox.Show("No browser add-in found in " + path);
+                return;
+            }
             addins = new List<BrowserHostView.BrowserAddIn>();
 
             // The AddInprocess is not essential.
@@ -100,6 +105,10 @@ namespace BrowserHostApplication
         private void UnloadAddIn()
         {
             Debug.WriteLine("Enter:" + this.GetType().ToString() + System.Reflection.MethodInfo.GetCurrentMethod().Name);
+            if (addInInstance == null)
+            {
+                return;
+            }
             addInInstance.Navigating -= new EventHandler<BrowserHostView.NavigateEventArgs>(usercontrol_BeforeNavigate);
             dp.Children.RemoveAt(addInIndex);
             addInInstance = null;
@@ -122,7 +131,7 @@ namespace BrowserHostApplication
         private void btnNavigate_Click(object sender, RoutedEventArgs e)
         {
             Debug.WriteLine("Enter:" + this.GetType().ToString() + System.Reflection.MethodInfo.GetCurrentMethod().Name);
-            if (lvURLCollection.SelectedItem != null)
+            if (lvURLCollection.SelectedItem != null && addInInstance != null)
             {
                 addInInstance.Navigate((lvURLCollection.SelectedItem as UrlInfo).Url, "");
             }
@@ -154,7 +163,10 @@ namespace BrowserHostApplication
         private void btnNavigate2_Click(object sender, RoutedEventArgs e)
         {
             Debug.WriteLine("Enter:" + this.GetType().ToString() + System.Reflection.MethodInfo.GetCurrentMethod().Name);
-            addInInstance.Navigate(txtUrl.Text, "");
+            if (addInInstance != null)
+            {
+                addInInstance.Navigate(txtUrl.Text, "");
+            }
             Debug.WriteLine("Exit:" + this.GetType().ToString() + System.Reflection.MethodInfo.GetCurrentMethod().Name);
         }
     }

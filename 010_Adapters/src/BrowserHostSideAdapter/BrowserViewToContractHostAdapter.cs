@@ -44,7 +44,7 @@ namespace BrowserHostSideAdapter
         {   
             System.Diagnostics.Debug.WriteLine("Enter:" + this.GetType().ToString() + System.Reflection.MethodBase.GetCurrentMethod().Name);
 
-            return (INativeHandleContract)_view.GetUI();
+            return FrameworkElementAdapters.ViewToContractAdapter(_view.GetUI());
         }
         
 
