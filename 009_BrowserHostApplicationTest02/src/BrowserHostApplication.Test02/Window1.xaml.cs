@@ -71,6 +71,10 @@ namespace BrowserHostApplication
         private void LoadAddIn()
         {
             Debug.WriteLine("Enter:" + this.GetType().ToString() + System.Reflection.MethodInfo.GetCurrentMethod().Name);
+            if (addInInstance != null)
+            {
+                return;
+            }
 
             // Add-Ins are not located relative to the Host-View, but probably in the Host-Application folder.
             string path = AppDomain.CurrentDomain.BaseDirectory;
