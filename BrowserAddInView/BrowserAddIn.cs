@@ -5,8 +5,6 @@ namespace BrowserAddInView
     using System.AddIn.Pipeline;
 	using System.ComponentModel;
 	using System.AddIn.Contract;
-	using System.AddIn.Pipeline;
-	using BrowserAddInView;
     using System.Diagnostics;
     using System.Reflection;
 

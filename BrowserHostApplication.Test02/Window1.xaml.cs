@@ -150,8 +150,7 @@ namespace BrowserHostApplication
             try
             {
                 Debug.WriteLine("FileName:Window1.xaml.cs; function:usercontrol_BeforeNavigate; url:" + e.url);
-                object[] param = new object[] { e.url };
-                this.lvURLCollection.Dispatcher.BeginInvoke(dlv, param);
+                this.lvURLCollection.Dispatcher.BeginInvoke(dlv, e.url);
                 Debug.WriteLine("FileName:Window1.xaml.cs; function:usercontrol_BeforeNavigate; after delegate call");
                 e.Cancel = false;
             }

@@ -302,7 +302,7 @@ namespace BrowserHostSideAdapter
             System.Diagnostics.Debug.WriteLine("Enter:" + this.GetType().ToString() + System.Reflection.MethodBase.GetCurrentMethod().Name);
 
             if (_Navigating == null) {
-                _contract.BeforeNavigateEventAdd((INavigateEventHandler)Navigate_Handler);
+                _contract.BeforeNavigateEventAdd(Navigate_Handler);
             }
             _Navigating += value;
 

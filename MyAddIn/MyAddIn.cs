@@ -7,7 +7,7 @@ namespace MyAddIn {
         private UserControl1 _ui;
         
         public override FrameworkElement GetUI() {
-            if ((_ui == null)) {
+            if (_ui == null) {
                 _ui = new UserControl1();
             }
             return _ui;

@@ -11,12 +11,12 @@ namespace Plugin.Framework.PresentationAddInSideAdapter
         public AddInRootViewToContractAddInAdapter(AddInRoot view)
         {
             _view = view;
-            _contract = PluginService.ViewToContractAdatper((System.Windows.UIElement)_view);
+            _contract = PluginService.ViewToContractAdapter((System.Windows.UIElement)_view);
         }
 
-        public IntPtr GetHandel()
+        public IntPtr GetHandle()
         {
-            return _contract.GetHandel();
+            return _contract.GetHandle();
         }
     }
 }
